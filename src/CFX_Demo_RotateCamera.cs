@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour {
+
+    /// <summary>
+    /// Static, so one toggle pauses every rotating camera.
+    /// </summary>
+    public static bool rotating = true;
+    public float speed = 30;
+    public Transform rotationCenter;
+
+    void Update()
+    {
+        if (rotating)
+        {
+            // rotationCenter must be assigned.
+            transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+        }
+    }
+}
