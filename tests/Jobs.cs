@@ -126,9 +126,7 @@ public class Jobs : Play
         Until(() => !craft.GetComponent<SpriteRenderer>().enabled, 0.2f);
         Until(() => craft.gameObject.layer == 0, 2.5f);
         Assert.DoesNotContain("InvulnerabilitySlider", Show());
-        craft.health = 1;
-        Spawn("Meteorite", 0, -12);
-        Do("wait 0.06");
+        Crash(craft);
         Assert.True(craft == null);
         var record = SaveProgressManager.RecordScoreGameScene1;
         Assert.True(record > 0);
@@ -258,10 +256,9 @@ public class Jobs : Play
     public void RestartLoadsAFreshGameAndMainMenuStopsTheGameMusic()
     {
         var craft = StartGame();
-        craft.health = 1;
         Do("wait 1");
-        Spawn("Meteorite", 0, -12);
-        Do("wait 0.06", "click GameManager.RestartGame", "wait 0.06");
+        Crash(craft);
+        Do("click GameManager.RestartGame", "wait 0.06");
         Assert.True(One<GameManager>().gameIsActive);
         Assert.Equal(5, One<GameManager>().score);
         Assert.Equal(5, One<Player1>().health);
@@ -354,9 +351,7 @@ public class Jobs : Play
         Until(() => !spark.gameObject.activeInHierarchy);
         Assert.True(spark != null);
 
-        craft.health = 1;
-        Spawn("Meteorite", 0, -12);
-        Do("wait 0.06");
+        Crash(craft);
         var wreck = One<CFX_Demo_Translate>();
         var wreckStart = wreck.transform.position;
         Until(() => !wreck.enabled);

@@ -82,4 +82,12 @@ public abstract class Play : IDisposable
 
     protected static GameObject Spawn(string prefab, float x, float y, float angle = 0) =>
         Object.Instantiate(Prefab(prefab), new Vector3(x, y, 0), Quaternion.Euler(0, 0, angle));
+
+    /// <summary>The fatal hit: a meteorite on the craft when it has one health left.</summary>
+    protected void Crash(Player1 craft)
+    {
+        craft.health = 1;
+        Spawn("Meteorite", 0, -12);
+        Do("wait 0.06");
+    }
 }

@@ -41,9 +41,7 @@ public class Rules : Play
     {
         SaveProgressManager.RecordScoreGameScene1 = 1000;
         var craft = StartGame();
-        craft.health = 1;
-        Spawn("Meteorite", 0, -12);
-        Do("wait 0.06");
+        Crash(craft);
         Assert.Equal(1000, SaveProgressManager.RecordScoreGameScene1);
         Assert.Contains("ResultRecord: Рекорд: 1000", Show());
         Do("key Escape", "wait 0.06");
