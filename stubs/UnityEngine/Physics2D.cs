@@ -32,10 +32,11 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignored.Add(pair);
-            else ignored.Remove(pair);
+            if (ignore) ignored.Add(Pair(layer1, layer2));
+            else ignored.Remove(Pair(layer1, layer2));
         }
+
+        static (int, int) Pair(int layer1, int layer2) => (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
 
         /// <summary>Two colliders that begin to overlap are each told of the other.</summary>
         internal static void Step()
@@ -46,8 +47,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     var (a, b) = (colliders[i], colliders[j]);
-                    var layers = (Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer));
-                    if (a.gameObject == b.gameObject || ignored.Contains(layers) || !a.Overlaps(b) || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (a.gameObject == b.gameObject || ignored.Contains(Pair(a.gameObject.layer, b.gameObject.layer)) || !a.Overlaps(b) || !now.Add((a, b)) || touching.Contains((a, b)))
                         continue;
                     if (a.isTrigger || b.isTrigger)
                     {
