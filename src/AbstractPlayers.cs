@@ -84,6 +84,8 @@ public abstract class AbstractPlayers : MonoBehaviour
 
     protected bool leapIsTrue;
     protected int standartLayerNumber;
+    private int countInvulneruble;
+    private int countInvulnerubleAnim;
 
     private void Start()
     {
@@ -258,8 +260,10 @@ public abstract class AbstractPlayers : MonoBehaviour
     }
     private IEnumerator Invulneruble(float time, bool anim = true)
     {
-        // The craft sits on the invulnerable layer until time runs out and no leap is in progress.
+        // The craft sits on the invulnerable layer until time runs out, no leap is in progress and no
+        // other invulnerability still runs.
         gameObject.layer = numberLayersForInvulnerable;
+        countInvulneruble++;
 
         var renderer = gameObject.GetComponent<SpriteRenderer>();
 
@@ -267,6 +271,7 @@ public abstract class AbstractPlayers : MonoBehaviour
 
         if (anim)
         {
+            countInvulnerubleAnim++;
             invulnerubleSlider.gameObject.SetActive(true);
 
             invulnerubleSlider.maxValue = time;
@@ -300,9 +305,10 @@ public abstract class AbstractPlayers : MonoBehaviour
                 break;
         }
 
-        if (anim)
+        if (anim && --countInvulnerubleAnim == 0)
             invulnerubleSlider.gameObject.SetActive(false);
-        gameObject.layer = standartLayerNumber;
+        if (--countInvulneruble == 0)
+            gameObject.layer = standartLayerNumber;
     }
 
     public void AddHealth(int countAddHP)

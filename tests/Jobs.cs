@@ -126,6 +126,13 @@ public class Jobs : Play
         Until(() => !craft.GetComponent<SpriteRenderer>().enabled, 0.2f);
         Until(() => craft.gameObject.layer == 0, 2.5f);
         Assert.DoesNotContain("InvulnerabilitySlider", Show());
+        Spawn("Meteorite", 0, -12);
+        Do("wait 1");
+        Spawn("invulnerublePlayerBoostPrefab", 0, -12);
+        Do("wait 2.5");
+        Assert.Equal(9, craft.gameObject.layer);
+        Assert.Contains("InvulnerabilitySlider", Show());
+        Until(() => craft.gameObject.layer == 0, 5);
         Crash(craft);
         Assert.True(craft == null);
         var record = SaveProgressManager.RecordScoreGameScene1;
