@@ -33,7 +33,7 @@ public class Player1 : AbstractPlayers
             // Moves toward startPos.y by speedY each fixed step while not leaping.
             if (!leapIsTrue && transform.position.y != startPos.y)
             {
-                transform.Translate(Vector2.down * (transform.position - startPos).normalized.y * speedY);
+                transform.Translate(Vector2.down * Mathf.Clamp(transform.position.y - startPos.y, -speedY, speedY));
             }
 
         }

@@ -53,6 +53,8 @@ public class Jobs : Play
         Until(() => craft.CountLeap == 1, 4);
         Do("axis Horizontal 1", "wait 0.2", "axis Horizontal 0");
         Assert.InRange(craft.transform.position.x, 2.9f, 3.7f);
+        Do("key LeftControl", "wait 1.4");
+        Assert.Equal(-12, craft.transform.position.y);
     }
 
     [Fact]
