@@ -43,8 +43,7 @@ internal static class SaveProgressManager
 
     static SaveProgressManager()
     {
-        // The file name is appended directly to the path with no separator.
-        PathToSaves = Application.persistentDataPath + "SaveProgressFile";
+        PathToSaves = Path.Combine(Application.persistentDataPath, "SaveProgressFile");
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public abstract class Play : IDisposable
 
     static Play()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Saves, "data"));
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Saves);
         Scenes.Register();
     }
 
