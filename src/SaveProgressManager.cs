@@ -216,7 +216,7 @@ internal static class SaveProgressManager
     /// </summary>
     public static void SaveItemShop(Item item, string pathToSaveThisItem)
     {
-        var itemg = JsonUtility.ToJson(item);
+        var itemInJson = JsonUtility.ToJson(item);
         string path = PathToSaves + pathToSaveThisItem;
 
         if (!File.Exists(path))
@@ -226,7 +226,7 @@ internal static class SaveProgressManager
             SaveFile(s);
         }
 
-        File.WriteAllText(path, itemg);
+        File.WriteAllText(path, itemInJson);
     }
 
     public static Item OutSaveItem(string pathToSaveThisItem)
