@@ -58,10 +58,10 @@ public abstract class AbstractObstacles : MonoBehaviour
         LootsManager.Manager.DropHealthBoost(gameObject);
         LootsManager.Manager.DropInvulnerablePlayerBoost(gameObject);
         LootsManager.Manager.DropCooldownPlayerBoost(gameObject);
-        LootsManager.Manager.DropThroughBulletsBoostl(gameObject);
+        LootsManager.Manager.DropThroughBulletsBoost(gameObject);
         LootsManager.Manager.DropLargeBulletsBoost(gameObject);
         LootsManager.Manager.DropLeapPlayerBoost(gameObject);
-        LootsManager.Manager.DropSlowdownTimeBoostPrefabBoost(gameObject);
+        LootsManager.Manager.DropSlowdownTimeBoost(gameObject);
         LootsManager.Manager.DropCoin(gameObject);
         
         GameManager.Manager.score += scoreAtDestroy;

@@ -44,7 +44,7 @@ public class LootsManager : MonoBehaviour
         return true;
     }
 
-    public bool DropThroughBulletsBoostl(GameObject parentObject, float changeDropMod = 1)
+    public bool DropThroughBulletsBoost(GameObject parentObject, float changeDropMod = 1)
     {
         SpawnBoost(parentObject, throughBulletsBoostPrefab, chanceDropPerProcient_ThroughBullets * changeDropMod);
         return true;
@@ -79,7 +79,7 @@ public class LootsManager : MonoBehaviour
         return true;
     }
 
-    public bool DropSlowdownTimeBoostPrefabBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropSlowdownTimeBoost(GameObject parentObject, float changeDropMod = 1)
     {
         SpawnBoost(parentObject, slowdownTimeBoostPrefab, chanceDropPerProcient_SlowdownTimeBoostPrefab * changeDropMod);
         return true;
