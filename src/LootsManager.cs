@@ -38,72 +38,72 @@ public class LootsManager : MonoBehaviour
         Manager = this;
     }
 
-    public bool DropBurrelFuel(GameObject parentObject, float changeDropMod = 1)
+    public bool DropBurrelFuel(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, burrelFuelPrefab, chanceDropPerProcient_BurrelFuel * changeDropMod);
+        SpawnBoost(parentObject, burrelFuelPrefab, chanceDropPerProcient_BurrelFuel * chanceDropMod);
         return true;
     }
 
-    public bool DropThroughBulletsBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropThroughBulletsBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, throughBulletsBoostPrefab, chanceDropPerProcient_ThroughBullets * changeDropMod);
+        SpawnBoost(parentObject, throughBulletsBoostPrefab, chanceDropPerProcient_ThroughBullets * chanceDropMod);
         return true;
     }
 
-    public bool DropHealthBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropHealthBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, healthBoostPrefab, chanceDropPerProcient_HealthBoost * changeDropMod);
+        SpawnBoost(parentObject, healthBoostPrefab, chanceDropPerProcient_HealthBoost * chanceDropMod);
         return true;
     }
 
-    public bool DropLargeBulletsBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropLargeBulletsBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, largeBulletsBoostPrefab, chanceDropPerProcient_LargeBullets * changeDropMod);
+        SpawnBoost(parentObject, largeBulletsBoostPrefab, chanceDropPerProcient_LargeBullets * chanceDropMod);
         return true;
     }
-    public bool DropInvulnerablePlayerBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropInvulnerablePlayerBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, invulnerublePlayerBoostPrefab, chanceDropPerProcient_InvulnerublePlayer * changeDropMod);
-        return true;
-    }
-
-    public bool DropLeapPlayerBoost(GameObject parentObject, float changeDropMod = 1)
-    {
-        SpawnBoost(parentObject, leapPlayerBoostPrefab, chanceDropPerProcient_LeapPlayer * changeDropMod);
+        SpawnBoost(parentObject, invulnerublePlayerBoostPrefab, chanceDropPerProcient_InvulnerublePlayer * chanceDropMod);
         return true;
     }
 
-    public bool DropCooldownPlayerBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropLeapPlayerBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, cooldownPlayerBoostPrefab, chanceDropPerProcient_CooldownBoostPlayer * changeDropMod);
+        SpawnBoost(parentObject, leapPlayerBoostPrefab, chanceDropPerProcient_LeapPlayer * chanceDropMod);
         return true;
     }
 
-    public bool DropSlowdownTimeBoost(GameObject parentObject, float changeDropMod = 1)
+    public bool DropCooldownPlayerBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, slowdownTimeBoostPrefab, chanceDropPerProcient_SlowdownTimeBoostPrefab * changeDropMod);
+        SpawnBoost(parentObject, cooldownPlayerBoostPrefab, chanceDropPerProcient_CooldownBoostPlayer * chanceDropMod);
         return true;
     }
 
-    public bool DropCoin(GameObject parentObject, float changeDropMod = 1)
+    public bool DropSlowdownTimeBoost(GameObject parentObject, float chanceDropMod = 1)
     {
-        SpawnBoost(parentObject, coinPrefab, chanceDropPerProcient_Coin * changeDropMod);
+        SpawnBoost(parentObject, slowdownTimeBoostPrefab, chanceDropPerProcient_SlowdownTimeBoostPrefab * chanceDropMod);
+        return true;
+    }
+
+    public bool DropCoin(GameObject parentObject, float chanceDropMod = 1)
+    {
+        SpawnBoost(parentObject, coinPrefab, chanceDropPerProcient_Coin * chanceDropMod);
         return true;
     }
 
 
 
 
-    void SpawnBoost(GameObject parentObject, GameObject boostPrefab, float changeDrop)
+    void SpawnBoost(GameObject parentObject, GameObject boostPrefab, float chanceDrop)
     {
-        if(Random.Range(0f, 100f) <= changeDrop)
+        if(Random.Range(0f, 100f) <= chanceDrop)
         {   
             Instantiate(boostPrefab, RandomSpawnPosition(parentObject.transform.position), boostPrefab.transform.rotation);
         }
     }
 
-    Vector2 RandomSpawnPosition(Vector2 parentObject)
+    Vector2 RandomSpawnPosition(Vector2 parentPosition)
     {
-        return new Vector2(Random.Range(parentObject.x - spawnSpread,parentObject.x + spawnSpread), Random.Range(parentObject.y - spawnSpread, parentObject.y + spawnSpread));
+        return new Vector2(Random.Range(parentPosition.x - spawnSpread,parentPosition.x + spawnSpread), Random.Range(parentPosition.y - spawnSpread, parentPosition.y + spawnSpread));
     }
 }
