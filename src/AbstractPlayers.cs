@@ -55,7 +55,7 @@ public abstract class AbstractPlayers : MonoBehaviour
     [SerializeField] protected Color fewFuelIndicatorColor;
     [SerializeField] protected Image backgroundFuelSlider;
     [SerializeField] protected float procientFuelCountForIndicatorActivated;
-    protected Color standsrtFuelColor;
+    protected Color standartFuelColor;
 
     /// <summary>
     /// Values above the number of leap panels are clamped to maxLeapCount, so the count never
@@ -97,7 +97,7 @@ public abstract class AbstractPlayers : MonoBehaviour
         bulletsScale *= SaveProgressManager.BulletsScaleModifier;
         health += SaveProgressManager.AddHealthStart;
         
-        standsrtFuelColor = backgroundFuelSlider.color;
+        standartFuelColor = backgroundFuelSlider.color;
 
         // Remembered so Invulneruble can restore the layer after switching to the invulnerable
         // one.
@@ -211,13 +211,13 @@ public abstract class AbstractPlayers : MonoBehaviour
             if (fuelCount < (maxFuelCount / 100) * procientFuelCountForIndicatorActivated)
             {
                 // Toggling the colour each tick makes the background blink while fuel is low.
-                if (backgroundFuelSlider.color == (standsrtFuelColor))
+                if (backgroundFuelSlider.color == standartFuelColor)
                 {
                     backgroundFuelSlider.color = fewFuelIndicatorColor;
                 }
                 else
                 {
-                    backgroundFuelSlider.color = standsrtFuelColor;
+                    backgroundFuelSlider.color = standartFuelColor;
                 }
                 
                 AudioManager.Manager.OnePlay(fewFuel, volumeFewFuel);
@@ -226,7 +226,7 @@ public abstract class AbstractPlayers : MonoBehaviour
             
             else
             {
-                backgroundFuelSlider.color = standsrtFuelColor;
+                backgroundFuelSlider.color = standartFuelColor;
             }
 
             if (fuelCount <= 0)
