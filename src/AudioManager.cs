@@ -117,8 +117,6 @@ public class AudioManager : MonoBehaviour
     }
     public void PlayMenuBackground()
     {
-        var backroundMusic = menuMusic.clip;
-        menuMusic.clip = backroundMusic;
         menuMusic.Play();
     }
     public void StopMenuBackround()
