@@ -343,11 +343,11 @@ public abstract class AbstractPlayers : MonoBehaviour
         if (countLeap < maxLeapCount)
         {
 
-            foreach (var x in leapCountPannels)
+            foreach (var panel in leapCountPannels)
             {
-                if (!x.activeInHierarchy)
+                if (!panel.activeInHierarchy)
                 {
-                    x.SetActive(true);
+                    panel.SetActive(true);
                     break;
                 }
             }

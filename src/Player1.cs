@@ -110,11 +110,11 @@ public class Player1 : AbstractPlayers
             // Goes through the CountLeap setter so the value stays within the panel count.
             CountLeap--;
 
-            foreach (var x in leapCountPannels)
+            foreach (var panel in leapCountPannels)
             {
-                if (x.activeInHierarchy)
+                if (panel.activeInHierarchy)
                 {
-                    x.SetActive(false);
+                    panel.SetActive(false);
                     break;
                 }
             }
@@ -159,10 +159,10 @@ public class Player1 : AbstractPlayers
         if (bulletLoaded >= 1)
         {
             bulletLoaded--;
-            var x = Instantiate(bulletPrefab, transform.position + Vector3.forward, bulletPrefab.transform.rotation);
+            var bullet = Instantiate(bulletPrefab, transform.position + Vector3.forward, bulletPrefab.transform.rotation);
 
-            x.GetComponent<BulletsController>().through = throughBullets;
-            x.transform.localScale *= bulletsScale;
+            bullet.GetComponent<BulletsController>().through = throughBullets;
+            bullet.transform.localScale *= bulletsScale;
 
             AudioManager.Manager.OnePlay(shotPlayer, volumeShotPlayer);
         }
