@@ -119,7 +119,7 @@ public class AudioManager : MonoBehaviour
     {
         menuMusic.Play();
     }
-    public void StopMenuBackround()
+    public void StopMenuBackground()
     {
         menuMusic.Stop();
     }

@@ -15,7 +15,7 @@ public class MenuManager : MonoBehaviour
     public void StartGame()
     {
         AudioManager.Manager.ButtonOnClick();
-        AudioManager.Manager.StopMenuBackround();
+        AudioManager.Manager.StopMenuBackground();
         SceneManager.LoadScene("GameScene1");
     }
 
