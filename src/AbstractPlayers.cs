@@ -196,7 +196,6 @@ public abstract class AbstractPlayers : MonoBehaviour
     }
     protected IEnumerator CostsFuel()
     {
-        bool isFuel = true;
         while (true)
         {
             yield return new WaitForSeconds(0.5f);
@@ -236,7 +235,7 @@ public abstract class AbstractPlayers : MonoBehaviour
                 fuelCount = maxFuelCount/2;
                 AtDamage(1);
                 
-                if (GameManager.Manager.gameIsActive & isFuel)
+                if (GameManager.Manager.gameIsActive)
                     continue;
                 
                 GameManager.Manager.GameOver();
